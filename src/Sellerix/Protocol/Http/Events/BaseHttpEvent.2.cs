@@ -1,0 +1,37 @@
+using Sellerix.Protocol.Http.Enums;
+using Sellerix.Protocol.Http.RequestAndResponse;
+using Sellerix.Protocol.CustomEvents;
+using Sellerix.Protocol.Http.Helpers;
+using Sellerix.Protocol.RequestAndResponse;
+
+using Sellerix.Types.Interfaces;
+
+namespace Sellerix.Protocol.Http.Events
+{
+    /// <summary>
+    /// Base for HTTP events: logs the event and its changed properties, then packs both with the
+    /// event code.
+    /// </summary>
+    public abstract class BaseHttpEvent<T, T1, TR1> :
+        BaseEvent<T, T1, TR1>,
+        IBaseHttpEvent
+        where T : IBaseResponse, new() where T1 : struct where TR1 : IBaseDTO, new()
+    {
+
+        public CustomHttpEventData ProcessResponse(T dataContract, TR1 changePropertiesDTO)
+        {
+            base.LogEvent(dataContract);
+            base.LogChanged(changePropertiesDTO);
+
+            return new CustomHttpEventData(this.Code, dataContract, changePropertiesDTO);
+        }
+
+        /// <summary>
+        /// Non-generic entry point; throws InvalidCastException if the arguments are not T and TR1.
+        /// </summary>
+        public CustomHttpEventData ProcessResponse(IBaseResponse dataContract, IBaseDTO changePropertiesDTO)
+        {
+            return this.ProcessResponse((T) dataContract, (TR1) changePropertiesDTO);
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using System.Diagnostics;
+using System.Diagnostics.CodeAnalysis;
+
+namespace System.Diagnostics.CodeAnalysis
+{
+	/// <summary>
+	/// Internal copy of the nullable-analysis attribute, which netstandard2.0 lacks.
+	/// </summary>
+	[AttributeUsage(
+		AttributeTargets.Field | AttributeTargets.Parameter | AttributeTargets.Property | AttributeTargets.ReturnValue,
+		Inherited = false)]
+	[ExcludeFromCodeCoverage]
+	[DebuggerNonUserCode]
+	internal sealed class NotNullAttribute : Attribute
+	{
+		public NotNullAttribute()
+		{
+		}
+	}
+}
