@@ -17,6 +17,10 @@ namespace Sellerix.Protocol.Http.Events
         IBaseHttpEvent
         where T : IBaseResponse, new() where T1 : struct where TR1 : IBaseDTO, new()
     {
+        /// <summary>
+        /// Defaults to true; override to opt out.
+        /// </summary>
+        public virtual bool TrackMissedEvent => true;
 
         public CustomHttpEventData ProcessResponse(T dataContract, TR1 changePropertiesDTO)
         {

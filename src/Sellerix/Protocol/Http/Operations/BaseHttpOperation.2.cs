@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Security;
 using System.Threading;
 using System.Threading.Tasks;
+using JetBrains.Annotations;
+using Microsoft.Extensions.Logging;
 using Sellerix.Extensions;
 using Sellerix.Logger;
 using Sellerix.Protocol.CustomOperations;
@@ -175,7 +177,7 @@ namespace Sellerix.Protocol.Http.Operations
             {
                 InternalLog.Log.ByLevel(LogLevel.Information,
                     "[{0}] '{1}' Request: peer={2}, base64='{3}', length={4}",
-                    this.Code, this.CodeName, peer.Id, Convert.ToBase64String(bytes), this.CodeName, bytes.Length);
+                    this.Code, this.CodeName, peer.Id, Convert.ToBase64String(bytes), bytes.Length);
             }
 
             // Deserialization happens only after logging, so the raw payload is still logged when
@@ -210,7 +212,7 @@ namespace Sellerix.Protocol.Http.Operations
             {
                 InternalLog.Log.ByLevel(LogLevel.Information,
                     "[{0}] '{1}' Request: peer={2}, base64='{3}', length={4}",
-                    this.Code, this.CodeName, peer.Id, base64, this.CodeName, bytes.Length);
+                    this.Code, this.CodeName, peer.Id, base64, bytes.Length);
             }
 
             var request = Serializer.Deserialize<TRequest>(bytes);
@@ -232,7 +234,7 @@ namespace Sellerix.Protocol.Http.Operations
             {
                 InternalLog.Log.ByLevel(LogLevel.Information,
                     "[{0}] '{1}' Request: peer={2}, base64='{3}', length={4}",
-                    this.Code, this.CodeName, peer.Id, base64, this.CodeName, bytes.Length);
+                    this.Code, this.CodeName, peer.Id, base64, bytes.Length);
             }
 
             var request = Serializer.Deserialize<TRequest>(bytes);

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Runtime.Serialization;
 using Sellerix.Protocol.Http.Attributes;
 using Sellerix.Protocol.RequestAndResponse;
+using Sellerix.Types.Interfaces;
 
 namespace Sellerix.Protocol.Http.RequestAndResponse
 {
@@ -18,6 +19,16 @@ namespace Sellerix.Protocol.Http.RequestAndResponse
 
 		public CustomHttpEventData(byte operationCode) : base(operationCode)
 		{
+		}
+
+		/// <summary>
+		/// Packs the serialized response and changed properties.
+		/// </summary>
+		public CustomHttpEventData(byte operationCode, IBaseResponse response, IBaseDTO changePropertiesDTO) :
+			base(operationCode)
+		{
+			SetResponse(Serializer.Serialize(response));
+			SetChanged(Serializer.Serialize(changePropertiesDTO));
 		}
 
 		public CustomHttpEventData(byte operationCode, Dictionary<byte, List<byte>> parameters) : base(operationCode,

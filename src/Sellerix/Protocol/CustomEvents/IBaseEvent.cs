@@ -1,0 +1,9 @@
+namespace Sellerix.Protocol.CustomEvents
+{
+	/// <summary>
+	/// Marks an event.
+	/// </summary>
+	public interface IBaseEvent
+	{
+	}
+}

@@ -1,0 +1,9 @@
+namespace Sellerix.Protocol.CustomOperations
+{
+	/// <summary>
+	/// Marks an operation.
+	/// </summary>
+	public interface IBaseOperation
+	{
+	}
+}

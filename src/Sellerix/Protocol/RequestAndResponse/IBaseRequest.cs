@@ -1,0 +1,9 @@
+namespace Sellerix.Protocol.RequestAndResponse
+{
+	/// <summary>
+	/// Marks an operation's request.
+	/// </summary>
+	public interface IBaseRequest
+	{
+	}
+}

@@ -1,0 +1,9 @@
+namespace Sellerix.Protocol.RequestAndResponse
+{
+	/// <summary>
+	/// Marks an operation's or event's response.
+	/// </summary>
+	public interface IBaseResponse
+	{
+	}
+}
