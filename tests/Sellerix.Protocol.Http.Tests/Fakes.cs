@@ -1,8 +1,13 @@
+using System;
 using System.Collections.Generic;
+using Microsoft.Extensions.Logging;
+using Sellerix.Protocol.CustomOperations;
 using Sellerix.Protocol.Http.Enums;
 using Sellerix.Protocol.Http.Interfaces;
 using Sellerix.Protocol.Http.Operations;
 using Sellerix.Protocol.Http.RequestAndResponse;
+using Sellerix.Protocol.RequestAndResponse;
+using Sellerix.Types.Interfaces;
 
 namespace Sellerix.Protocol.Http.Tests
 {
@@ -27,6 +32,25 @@ namespace Sellerix.Protocol.Http.Tests
 	public class LoginResponse : BaseHttpResponse
 	{
 		public string Greeting { get; set; }
+	}
+
+	public class ChangedDTO : IBaseDTO
+	{
+		public string Name { get; set; }
+	}
+
+	/// <summary>
+	/// Accepts X "x1", app id "app" and version "1.2.3"; each UpdateHeaderX gives the next X.
+	/// </summary>
+	public class Peer : IServerPeer
+	{
+		private int _x;
+
+		public string Id { get; set; } = "peer";
+		public bool IsValidHeaderX(string value) => value == "x1";
+		public bool IsValidAppId(string value) => value == "app";
+		public bool IsValidVersion(string value) => value == "1.2.3";
+		public string UpdateHeaderX() => "x" + ++_x;
 	}
 
 	public class Session : ISessionPersistence
@@ -61,5 +85,65 @@ namespace Sellerix.Protocol.Http.Tests
 		public override bool IsAsync => true;
 		protected override IEnumerable<string> RequiredRequestHeadersEnumerable => new[] { "X", "X-APP-V" };
 		protected override IEnumerable<string> RequiredResponseHeadersEnumerable => new[] { "X" };
+	}
+
+	/// <summary>
+	/// The server side of the route: greets the user and reports the name as changed.
+	/// </summary>
+	public class ServerLogin : BaseHttpOperation<LoginRequest, LoginResponse, TestCode, TestError, Session, ChangedDTO>
+	{
+		public string[] ResponseHeaders = { "X" };
+
+		public override byte Code => (byte) TestCode.Login;
+		public override HttpMethodType HttpMethod => HttpMethodType.Post;
+		protected override string ControllerName => "Users";
+		protected override string RouteName => "Login";
+		public override bool IsConcurred => false;
+		public override bool IsAsync => true;
+
+		protected override IEnumerable<string> RequiredRequestHeadersEnumerable =>
+			new[] { "X", "X-APP-ID", "X-APP-V", "Accept-Language" };
+
+		protected override IEnumerable<string> RequiredResponseHeadersEnumerable => ResponseHeaders;
+
+		protected override LoginResponse OnOperationRequestInner(LoginRequest request, IPeer peer,
+			out ChangedDTO changePropertiesDTO)
+		{
+			changePropertiesDTO = new ChangedDTO { Name = request.User };
+			return new LoginResponse { Greeting = "Hello, " + request.User };
+		}
+	}
+
+	/// <summary>
+	/// Answers with return code 2.
+	/// </summary>
+	public class FailingLogin : ServerLogin
+	{
+		protected override IOperationResponse ResponseInstance()
+		{
+			return new CustomHttpOperationResponse { ReturnCode = 2 };
+		}
+	}
+
+	/// <summary>
+	/// Keeps every formatted log line.
+	/// </summary>
+	public class ListProvider : ILoggerProvider, ILogger
+	{
+		public readonly List<string> Lines = new List<string>();
+
+		public ILogger CreateLogger(string categoryName) => this;
+		public IDisposable BeginScope<TState>(TState state) => null;
+		public bool IsEnabled(LogLevel logLevel) => true;
+		public void Dispose() { }
+
+		public void Log<TState>(LogLevel logLevel, EventId eventId, TState state, Exception exception,
+			Func<TState, Exception, string> formatter)
+		{
+			lock (Lines)
+			{
+				Lines.Add(logLevel + ": " + formatter(state, exception));
+			}
+		}
 	}
 }
