@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Microsoft.Extensions.Logging;
 using Sellerix.Protocol.CustomOperations;
+using Sellerix.Protocol.Http.Events;
 using Sellerix.Protocol.Http.Enums;
 using Sellerix.Protocol.Http.Interfaces;
 using Sellerix.Protocol.Http.Operations;
@@ -37,6 +38,14 @@ namespace Sellerix.Protocol.Http.Tests
 	public class ChangedDTO : IBaseDTO
 	{
 		public string Name { get; set; }
+	}
+
+	public class OtherResponse : BaseHttpResponse
+	{
+	}
+
+	public class OtherDTO : IBaseDTO
+	{
 	}
 
 	/// <summary>
@@ -85,6 +94,30 @@ namespace Sellerix.Protocol.Http.Tests
 		public override bool IsAsync => true;
 		protected override IEnumerable<string> RequiredRequestHeadersEnumerable => new[] { "X", "X-APP-V" };
 		protected override IEnumerable<string> RequiredResponseHeadersEnumerable => new[] { "X" };
+
+		public LoginResponse Response;
+		public Session Session;
+		public Dictionary<string, string> Headers;
+
+		protected override void OnResponseInner(LoginResponse response, Session sessionPersistence)
+		{
+			Response = response;
+			Session = sessionPersistence;
+		}
+
+		public override void OnResponseHeadersInner(Dictionary<string, string> headers, Session sessionPersistence)
+		{
+			Headers = headers;
+		}
+	}
+
+	public class LoginEvent : BaseHttpEvent<LoginResponse, TestCode, ChangedDTO>
+	{
+		public override byte Code => 9;
+	}
+
+	public class PlainEvent : BaseHttpEvent<LoginResponse, TestCode>
+	{
 	}
 
 	/// <summary>
