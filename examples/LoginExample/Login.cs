@@ -52,7 +52,7 @@ namespace Sellerix.Protocol.Http.Example
 
 		public string GetServerUrl(string environment)
 		{
-			return environment == "local" ? "http://localhost:5000/" : "https://" + environment + ".example.test/";
+			return "http://" + environment + "host:5000/";
 		}
 	}
 
@@ -81,7 +81,7 @@ namespace Sellerix.Protocol.Http.Example
 		private int _x;
 
 		public string Id => "client-1";
-		public string ServerVersion = "1.0";
+		public readonly string ServerVersion = "1.0";
 		public string CurrentX => "x" + _x;
 
 		public bool IsValidHeaderX(string value) => value == CurrentX;
