@@ -11,8 +11,10 @@ namespace Sellerix.Protocol.Http.Security
 		/// </summary>
 		public static byte[] Hash(byte[] data)
 		{
-			SHA256 sha256 = SHA256.Create();
-			return sha256.ComputeHash(data);
+			using (SHA256 sha256 = SHA256.Create())
+			{
+				return sha256.ComputeHash(data);
+			}
 		}
 
 		/// <summary>
@@ -21,9 +23,11 @@ namespace Sellerix.Protocol.Http.Security
 		/// </summary>
 		private static byte[] HmacSHA256(String data, byte[] key)
 		{
-			HMACSHA256 hmacsha256 = new HMACSHA256(key);
-			var test = hmacsha256.ComputeHash(data.GetUTF8Bytes());
-			return test;
+			using (HMACSHA256 hmacsha256 = new HMACSHA256(key))
+			{
+				var test = hmacsha256.ComputeHash(data.GetUTF8Bytes());
+				return test;
+			}
 		}
 
 		/// <summary>
