@@ -19,10 +19,10 @@ namespace Sellerix.Protocol.CustomEvents
 	/// <summary>
 	/// An event with its code, which logs what it sends.
 	/// </summary>
-	public abstract class BaseEvent<T, T1, TR1> : BaseEvent
+	public abstract class BaseEvent<T, TCodeType, TChangedPropertiesDTO> : BaseEvent
 		where T : IBaseResponse, new()
-		where T1 : struct
-		where TR1 : IBaseDTO, new()
+		where TCodeType : struct
+		where TChangedPropertiesDTO : IBaseDTO, new()
 	{
 		public abstract byte Code { get; }
 
@@ -31,7 +31,7 @@ namespace Sellerix.Protocol.CustomEvents
 			InternalLog.Log.ByLevel(LogLevel.Information, "[{0}] Event: {1}", Code, dataContract);
 		}
 
-		protected void LogChanged(TR1 changePropertiesDTO)
+		protected void LogChanged(TChangedPropertiesDTO changePropertiesDTO)
 		{
 			InternalLog.Log.ByLevel(LogLevel.Information, "[{0}] Changed: {1}", Code, changePropertiesDTO);
 		}

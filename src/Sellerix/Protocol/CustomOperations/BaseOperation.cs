@@ -18,13 +18,13 @@ namespace Sellerix.Protocol.CustomOperations
 	/// Runs an operation: its own work gives the response and the changed properties, which are
 	/// packed, serialized, into the instance that ResponseInstance makes.
 	/// </summary>
-	public abstract class BaseOperation<TRequest, TResponse, TCodeType, TErrorType, TR1> :
+	public abstract class BaseOperation<TRequest, TResponse, TCodeType, TErrorType, TChangedPropertiesDTO> :
 		BaseOperation<TRequest, TResponse, TCodeType, TErrorType>
 		where TRequest : IBaseRequest
 		where TResponse : IBaseResponse
 		where TCodeType : struct
 		where TErrorType : struct
-		where TR1 : IBaseDTO
+		where TChangedPropertiesDTO : IBaseDTO
 	{
 		public abstract byte Code { get; }
 
@@ -35,7 +35,8 @@ namespace Sellerix.Protocol.CustomOperations
 
 		protected abstract IOperationResponse ResponseInstance();
 
-		protected abstract TResponse OnOperationRequestInner(TRequest request, IPeer peer, out TR1 changePropertiesDTO);
+		protected abstract TResponse OnOperationRequestInner(TRequest request, IPeer peer,
+			out TChangedPropertiesDTO changePropertiesDTO);
 
 		/// <summary>
 		/// The operation's exceptions are not caught; the return code stays as ResponseInstance

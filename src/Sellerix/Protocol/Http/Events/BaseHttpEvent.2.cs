@@ -12,17 +12,17 @@ namespace Sellerix.Protocol.Http.Events
     /// Base for HTTP events: logs the event and its changed properties, then packs both with the
     /// event code.
     /// </summary>
-    public abstract class BaseHttpEvent<T, T1, TR1> :
-        BaseEvent<T, T1, TR1>,
+    public abstract class BaseHttpEvent<T, TCodeType, TChangedPropertiesDTO> :
+        BaseEvent<T, TCodeType, TChangedPropertiesDTO>,
         IBaseHttpEvent
-        where T : IBaseResponse, new() where T1 : struct where TR1 : IBaseDTO, new()
+        where T : IBaseResponse, new() where TCodeType : struct where TChangedPropertiesDTO : IBaseDTO, new()
     {
         /// <summary>
         /// Defaults to true; override to opt out.
         /// </summary>
         public virtual bool TrackMissedEvent => true;
 
-        public CustomHttpEventData ProcessResponse(T dataContract, TR1 changePropertiesDTO)
+        public CustomHttpEventData ProcessResponse(T dataContract, TChangedPropertiesDTO changePropertiesDTO)
         {
             base.LogEvent(dataContract);
             base.LogChanged(changePropertiesDTO);
@@ -31,11 +31,12 @@ namespace Sellerix.Protocol.Http.Events
         }
 
         /// <summary>
-        /// Non-generic entry point; throws InvalidCastException if the arguments are not T and TR1.
+        /// Non-generic entry point; throws InvalidCastException if the arguments are not T and
+        /// TChangedPropertiesDTO.
         /// </summary>
         public CustomHttpEventData ProcessResponse(IBaseResponse dataContract, IBaseDTO changePropertiesDTO)
         {
-            return this.ProcessResponse((T) dataContract, (TR1) changePropertiesDTO);
+            return this.ProcessResponse((T) dataContract, (TChangedPropertiesDTO) changePropertiesDTO);
         }
     }
 }

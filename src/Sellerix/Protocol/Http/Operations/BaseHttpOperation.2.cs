@@ -23,11 +23,11 @@ namespace Sellerix.Protocol.Http.Operations
     /// Base for HTTP operations: checks required request headers, turns a payload into TRequest,
     /// runs the base operation and attaches response headers to successful results.
     /// </summary>
-    public abstract class BaseHttpOperation<TRequest, TResponse, TCodeType, TErrorType, TSession, TR1>
-        : BaseOperation<TRequest, TResponse, TCodeType, TErrorType, TR1>, IBaseHttpOperation
+    public abstract class BaseHttpOperation<TRequest, TResponse, TCodeType, TErrorType, TSession, TChangedPropertiesDTO>
+        : BaseOperation<TRequest, TResponse, TCodeType, TErrorType, TChangedPropertiesDTO>, IBaseHttpOperation
         where TRequest : BaseHttpRequest where TResponse : BaseHttpResponse
         where TCodeType : struct where TErrorType : struct
-        where TSession : ISessionPersistence where TR1 : IBaseDTO
+        where TSession : ISessionPersistence where TChangedPropertiesDTO : IBaseDTO
     {
         private IList<string> _requiredRequestHeaders;
         private IList<string> _requiredResponseHeaders;
