@@ -72,12 +72,10 @@ namespace Sellerix.Protocol.Http.Operations
                                                    string hashedRequestPayload,
                                                    IConfigurationsPersistence configurations)
         {
-            var signature = PVA4.GetSignature(date, HttpMethod.ToString(), canonicalUri, canonicalHeaders,
+            return PVA4.GetSignature(date, HttpMethod.ToString(), canonicalUri, canonicalHeaders,
                 Constants.SignedHeaders,
                 hashedRequestPayload, "PVA4-HMAC-SHA256", "api", configurations.AppVersion,
                 configurations.AppKey);
-
-            return signature;
         }
 
         #endregion

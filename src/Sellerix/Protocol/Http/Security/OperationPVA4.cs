@@ -17,7 +17,7 @@ namespace Sellerix.Protocol.Http.Security
 		/// </summary>
 		public static string GenerateAuthorizationHeader(this IBaseHttpOperation baseHttpOperation, string canonicalUri, DateTime date, string canonicalHeaders, string hashedRequestPayload, IConfigurationsPersistence configurations)
 		{
-			var authorizationHeader = PVA4.GetSignature(
+			return PVA4.GetSignature(
 				date,
 				baseHttpOperation.HttpMethod.ToString(),
 				canonicalUri,
@@ -28,8 +28,6 @@ namespace Sellerix.Protocol.Http.Security
 				"api",
 				configurations.AppVersion,
 				configurations.AppKey);
-
-			return authorizationHeader;
 		}
 	}
 }

@@ -25,8 +25,7 @@ namespace Sellerix.Protocol.Http.Security
 		{
 			using (HMACSHA256 hmacsha256 = new HMACSHA256(key))
 			{
-				var test = hmacsha256.ComputeHash(data.GetUTF8Bytes());
-				return test;
+				return hmacsha256.ComputeHash(data.GetUTF8Bytes());
 			}
 		}
 
@@ -41,8 +40,7 @@ namespace Sellerix.Protocol.Http.Security
 			byte[] kDate = HmacSHA256(dateStamp, kSecret);
 			byte[] kRegion = HmacSHA256(regionName, kDate);
 			byte[] kService = HmacSHA256(serviceName, kRegion);
-			var sign = HmacSHA256("pva4_request", kService);
-			return sign;
+			return HmacSHA256("pva4_request", kService);
 		}
 
 		/// <summary>
@@ -51,8 +49,7 @@ namespace Sellerix.Protocol.Http.Security
 		/// </summary>
 		public static string Signature(string stringToSign, byte[] signingKey)
 		{
-			byte[] signature = HmacSHA256(stringToSign, signingKey);
-			return signature.Hex();
+			return HmacSHA256(stringToSign, signingKey).Hex();
 		}
 
 		public static string CreateStringToSign(string algorithm, DateTime date, string awsRegion, string awsService,
@@ -60,15 +57,13 @@ namespace Sellerix.Protocol.Http.Security
 		{
 			// Four fields joined by '\n': algorithm, timestamp, credential scope and hashed
 			// canonical request, with no trailing newline.
-			string stringToSign = string.Format(
+			return string.Format(
 				"{0}{1}{2}{1}{3}{1}{4}",
 				algorithm,
 				'\n',
 				RequestDate(date),
 				CredentialScope(date, awsRegion, awsService),
 				hashedCanonicalRequest);
-
-			return stringToSign;
 		}
 
 		public static string RequestDate(DateTime date)
@@ -90,12 +85,12 @@ namespace Sellerix.Protocol.Http.Security
 		{
 			// Six fields joined by '\n', in order: method, URI, query, headers, signed headers and
 			// payload hash. Any change in order or separators changes every signature.
-			string stringBuilder = string.Format("{0}{1}" +
-												 "{2}{1}" +
-												 "{3}{1}" +
-												 "{4}{1}" +
-												 "{5}{1}" +
-												 "{6}",
+			return string.Format("{0}{1}" +
+								  "{2}{1}" +
+								  "{3}{1}" +
+								  "{4}{1}" +
+								  "{5}{1}" +
+								  "{6}",
 				hTTPRequestMethod,
 				'\n',
 				canonicalURI,
@@ -103,8 +98,6 @@ namespace Sellerix.Protocol.Http.Security
 				canonicalHeaders,
 				signedHeaders,
 				hashedRequestPayload);
-
-			return stringBuilder;
 		}
 
 		/// <summary>
@@ -155,8 +148,7 @@ namespace Sellerix.Protocol.Http.Security
 			// Uses the same yyyyMMdd date as the credential scope so that key and scope agree.
 			var signingKey = GetSignatureKey(apiSecretKey, date.ToString("yyyyMMdd"), awsRegion, awsService);
 
-			var signature = Signature(stringToSign, signingKey);
-			return signature;
+			return Signature(stringToSign, signingKey);
 		}
 	}
 }
