@@ -74,7 +74,7 @@ namespace Sellerix.Protocol.Http.Operations
         {
             return PVA4.GetSignature(date, HttpMethod.ToString(), canonicalUri, canonicalHeaders,
                 Constants.SignedHeaders,
-                hashedRequestPayload, "PVA4-HMAC-SHA256", "api", configurations.AppVersion,
+                hashedRequestPayload, Constants.Algorithm, "api", configurations.AppVersion,
                 configurations.AppKey);
         }
 
@@ -121,7 +121,7 @@ namespace Sellerix.Protocol.Http.Operations
                 }
                 switch (requiredHeader)
                 {
-                    case "X":
+                    case Constants.HeaderX:
                         if (!serverPeer.IsValidHeaderX(headerValue))
                         {
                             InternalLog.Log.ByLevel(LogLevel.Warning,
@@ -130,7 +130,7 @@ namespace Sellerix.Protocol.Http.Operations
                             return false;
                         }
                         break;
-                    case "X-APP-ID":
+                    case Constants.HeaderX_APP_ID:
                         if (!serverPeer.IsValidAppId(headerValue))
                         {
                             InternalLog.Log.ByLevel(LogLevel.Warning,
@@ -139,7 +139,7 @@ namespace Sellerix.Protocol.Http.Operations
                             return false;
                         }
                         break;
-                    case "X-APP-V":
+                    case Constants.HeaderX_APP_V:
                         if (!serverPeer.IsValidVersion(headerValue))
                         {
                             InternalLog.Log.ByLevel(LogLevel.Warning,
@@ -289,8 +289,8 @@ namespace Sellerix.Protocol.Http.Operations
                 {
                     // Each call asks the peer for a new X value, so this runs only on success
                     // paths.
-                    case "X":
-                        dictResponseHeaders.Add("X", serverPeer.UpdateHeaderX());
+                    case Constants.HeaderX:
+                        dictResponseHeaders.Add(Constants.HeaderX, serverPeer.UpdateHeaderX());
                         break;
 
                     // Unknown header names are skipped with a warning and are left out of the
