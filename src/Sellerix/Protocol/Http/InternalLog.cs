@@ -13,7 +13,7 @@ namespace Sellerix.Protocol.Http
 		{
 			// Builds a new factory around the given provider on every call; the last call decides
 			// which logger is used.
-			Log = LoggerFactory.Create(builder => builder.AddProvider(provider)).CreateLogger(typeof(InternalLog));;
+			Log = LoggerFactory.Create(builder => builder.AddProvider(provider)).CreateLogger(typeof(InternalLog));
 		}
 	}
 }

@@ -93,7 +93,7 @@ namespace Sellerix.Protocol.Http.Operations
 
         protected BaseHttpOperation() { }
         #endregion
-        #region Rananing methods
+        #region Running methods
         /// <summary>
         /// Returns false at the first required header that is missing, empty or rejected by the
         /// peer; later headers are not checked or logged.
