@@ -80,7 +80,7 @@ namespace Sellerix.Protocol.Http.Security
 			return String.Format("{0:yyyyMMdd}/{1}/{2}/pva4_request", date, awsRegion, awsService);
 		}
 
-		public static string CanonicalRequest(string hTTPRequestMethod, string canonicalURI, string canonicalQueryString,
+		public static string CanonicalRequest(string httpRequestMethod, string canonicalURI, string canonicalQueryString,
 			string canonicalHeaders, string signedHeaders, string hashedRequestPayload)
 		{
 			// Six fields joined by '\n', in order: method, URI, query, headers, signed headers and
@@ -91,7 +91,7 @@ namespace Sellerix.Protocol.Http.Security
 								  "{4}{1}" +
 								  "{5}{1}" +
 								  "{6}",
-				hTTPRequestMethod,
+				httpRequestMethod,
 				'\n',
 				canonicalURI,
 				canonicalQueryString,
@@ -104,7 +104,7 @@ namespace Sellerix.Protocol.Http.Security
 		/// https://docs.aws.amazon.com/general/latest/gr/sigv4-add-signature-to-request.html
 		/// </summary>
 		public static string GenerateAuthorizationHeader(DateTime date,
-			string hTTPRequestMethod,
+			string httpRequestMethod,
 			string canonicalURI,
 			string canonicalHeaders,
 			string signedHeaders,
@@ -112,7 +112,7 @@ namespace Sellerix.Protocol.Http.Security
 			string algorithm, string awsRegion, string awsService,
 			string apiSecretKey, string apiKey)
 		{
-			var signature = GetSignature(date, hTTPRequestMethod, canonicalURI, canonicalHeaders, signedHeaders,
+			var signature = GetSignature(date, httpRequestMethod, canonicalURI, canonicalHeaders, signedHeaders,
 				hashedRequestPayload,
 				algorithm, awsRegion, awsService, apiSecretKey);
 
@@ -122,7 +122,7 @@ namespace Sellerix.Protocol.Http.Security
 
 		public static string GetSignature(
 			DateTime date,
-			string hTTPRequestMethod,
+			string httpRequestMethod,
 			string canonicalURI,
 			string canonicalHeaders,
 			string signedHeaders,
@@ -133,7 +133,7 @@ namespace Sellerix.Protocol.Http.Security
 			// The query string is always empty, so query parameters never take part in the
 			// signature.
 			var canonicalRequest = CanonicalRequest(
-				hTTPRequestMethod,
+				httpRequestMethod,
 				canonicalURI,
 				"",
 				canonicalHeaders,
