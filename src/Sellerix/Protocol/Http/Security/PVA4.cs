@@ -44,7 +44,7 @@ namespace Sellerix.Protocol.Http.Security
 		}
 
 		/// <summary>
-		/// The result is lowercase-or-uppercase hex as produced by Hex(); the server must compare
+		/// The result is lowercase hex as produced by Hex(); the server must compare
 		/// it in the same form.
 		/// </summary>
 		public static string Signature(string stringToSign, byte[] signingKey)
